@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class title_screen_controller : MonoBehaviour
+{
+    void Awake()
+    {
+        Application.targetFrameRate = 60;
+    }
+
+    void Start()
+    {
+        UnityEngine.GameObject.Find("easy_hiscore").GetComponent<UnityEngine.UI.Text>().text = SaveManager.GetInteger(SaveManager.Item.EASY_SCORE).ToString ("D");
+        UnityEngine.GameObject.Find("normal_hiscore").GetComponent<UnityEngine.UI.Text>().text = SaveManager.GetInteger(SaveManager.Item.NORMAL_SCORE).ToString ("D");
+        UnityEngine.GameObject.Find("hard_hiscore").GetComponent<UnityEngine.UI.Text>().text = SaveManager.GetInteger(SaveManager.Item.HARD_SCORE).ToString ("D");
+    }
+}
