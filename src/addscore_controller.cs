@@ -22,8 +22,8 @@ public class addscore_controller : MonoBehaviour
 	{
 		if(player_controller.stageclearflag == 1){
 			OldScore = player_controller.score;
-			// Remaining seconds round up, so 12.3 s left gives 13 × 100 = 1300 bonus points.
-			AddScore = (int)Mathf.Ceil (time_controller.NowTime) * 100;
+			// Remaining seconds round up, so 12.3 s left gives 13 × Multiply (100, 200 or 400) bonus points.
+			AddScore = (int)Mathf.Ceil (time_controller.NowTime) * Multiply;
 			player_controller.score += AddScore;
 			GameObject.Find ("AddScore_Text").GetComponent<Text> ().text = OldScore.ToString ("D") + " + " + AddScore.ToString ("D") + " = " + player_controller.score.ToString ("D");
 			player_controller.stageclearflag = 2;
