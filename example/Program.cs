@@ -47,7 +47,7 @@ public static class Host
 			Play(Number(words[3]));
 			Input.SetAxis("Horizontal", 0f);
 			Input.SetAxis("Vertical", 0f);
-		} else if (command.Trim().StartsWith("hold q ") && words.Length == 3) {
+		} else if (words[0] == "hold" && words.Length == 3 && words[1] == "q") {
 			Input.SetKey(KeyCode.Q, true);
 			Play(Number(words[2]));
 			Input.SetKey(KeyCode.Q, false);

@@ -25,7 +25,6 @@ public class GameTests
 		File.Delete("save.dat");
 		Host.Start();
 		Assert.Contains("scene rule", Host.Do("rule"));
-		Host.Do("title");
 		Host.Start();
 		Assert.Contains("message01:", Host.Do("easy"));
 		Assert.Contains("message02:", Host.Do("next"));
