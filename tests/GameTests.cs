@@ -99,16 +99,21 @@ public class GameTests
 		Assert.Contains("scene stage-3-2", Host.Do("tap"));
 	}
 
-	[Fact]
-	public void EasyThroughStageOneThreeSavesOnlyAHigherScore()
+	static void ClearEasyStages()
 	{
-		StartWithRulesSeen();
-		Host.Do("easy");
 		foreach (string next in new[] { "stage-1-2", "stage-1-3", "titlescreen" }) {
 			Host.Do("tilt 0 1 1");
 			Host.Do("wait 2.1");
 			Assert.Contains("scene " + next, Host.Do("tap"));
 		}
+	}
+
+	[Fact]
+	public void EasyThroughStageOneThreeSavesOnlyAHigherScore()
+	{
+		StartWithRulesSeen();
+		Host.Do("easy");
+		ClearEasyStages();
 		int best = player_controller.score;
 		Assert.True(best > 2000);
 		Assert.Equal(best, SaveTests.ReadSave().easyScore);
@@ -117,11 +122,7 @@ public class GameTests
 		Host.Do("easy");
 		Host.Do("hold q 2.1");
 		Host.Do("tap");
-		foreach (string next in new[] { "stage-1-2", "stage-1-3", "titlescreen" }) {
-			Host.Do("tilt 0 1 1");
-			Host.Do("wait 2.1");
-			Assert.Contains("scene " + next, Host.Do("tap"));
-		}
+		ClearEasyStages();
 		Assert.True(player_controller.score < best);
 		Assert.Equal(best, SaveTests.ReadSave().easyScore);
 		Assert.Contains("easy_hiscore: " + best, Host.Do("wait 0"));
