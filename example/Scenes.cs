@@ -73,14 +73,7 @@ public static class Scenes
 			ball.AddComponent<MeshRenderer>().material.color = paints[i];
 			Box(colours[i] + "area", 2 * i - 3, 0f, 3f, 1f, 0.1f);
 		}
-		countblock_controller countblock = Box("countblock", -3f, 0f, -2f, 1f, 0.1f).AddComponent<countblock_controller>();
-		countblock.Count0 = new Texture { name = "Count0" };
-		countblock.Count1 = new Texture { name = "Count1" };
-		countblock.Count2 = new Texture { name = "Count2" };
-		countblock.Count3 = new Texture { name = "Count3" };
-		countblock.Count4 = new Texture { name = "Count4" };
-		countblock.Count5 = new Texture { name = "Count5" };
-		countblock.GetComponent<MeshRenderer>().material.mainTexture = countblock.Count5;
+		Countblock(-3f, -2f);
 		Box("belt-conveyor-s", -1f, 0f, -2f, 1f, 0.1f);
 		Box("belt-conveyor-n", 1f, 0f, -2f, 1f, 0.1f);
 		Box("belt-conveyor-w", -5f, 0f, 0f, 1f, 0.1f);
@@ -105,6 +98,19 @@ public static class Scenes
 		Label("Tap_NextStage", "Tap to the next stage", false);
 		Camera();
 		buttons["title"] = scene_controller.LoadTitleScene;
+	}
+
+	public static countblock_controller Countblock(float x, float z)
+	{
+		countblock_controller countblock = Box("countblock", x, 0f, z, 1f, 0.1f).AddComponent<countblock_controller>();
+		countblock.Count0 = new Texture { name = "Count0" };
+		countblock.Count1 = new Texture { name = "Count1" };
+		countblock.Count2 = new Texture { name = "Count2" };
+		countblock.Count3 = new Texture { name = "Count3" };
+		countblock.Count4 = new Texture { name = "Count4" };
+		countblock.Count5 = new Texture { name = "Count5" };
+		countblock.GetComponent<MeshRenderer>().material.mainTexture = countblock.Count5;
+		return countblock;
 	}
 
 	static void Camera()

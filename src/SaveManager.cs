@@ -92,6 +92,7 @@ public class SaveManager : MonoBehaviour
 		{
 			//saveDataの中身が空であればコードは1
 			SetSaveDataCode(1);
+			return;
 		}
 
 		//Json形式のデータを構造体に格納

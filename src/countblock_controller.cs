@@ -1,5 +1,5 @@
 /*
- * Animates a hazard block's countdown on a shared static timer. Every 0.5 s CountTex advances,
+ * Animates a hazard block's countdown on its own timer. Every 0.5 s CountTex advances,
  * showing Count4 down to Count0 at steps 1–5 and holding Count0 for steps 6–7. At step 8 it wraps
  * to 0 and shows Count5, so one cycle lasts 4 s.
  */
@@ -13,8 +13,8 @@ public class countblock_controller : MonoBehaviour
 	public Texture Count3;
 	public Texture Count4;
 	public Texture Count5;
-	public static float Count;
-	public static int CountTex;
+	public float Count;
+	public int CountTex;
 
 	// Use this for initialization
 	void Start ()

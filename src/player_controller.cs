@@ -222,9 +222,9 @@ public class player_controller : MonoBehaviour
 						}
 					} else if (hit.collider.name == "countblock") {
 						// A ball already in its goal is immune; any other ball misses while
-						// CountTex is 5 to 7, the 1.5 s when Count0 shows.
+						// this block's CountTex is 5 to 7, the 1.5 s when Count0 shows.
 						if (!ball_flag [i]) {
-						if (countblock_controller.CountTex >= 5 && countblock_controller.CountTex <= 7) {
+						if (hit.collider.GetComponent<countblock_controller> ().CountTex >= 5 && hit.collider.GetComponent<countblock_controller> ().CountTex <= 7) {
 							Miss (i);
 							return;
 							}

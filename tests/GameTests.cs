@@ -170,9 +170,12 @@ public class GameTests
 	{
 		StartWithRulesSeen();
 		Assert.Contains("countblock shows Count5", Host.Do("easy"));
+		// 2 つ目の countblock も同じ速さで数える
+		MeshRenderer second = Scenes.Countblock(3f, 2f).GetComponent<MeshRenderer>();
 		Host.Do("wait 0.25");
 		foreach (string count in new[] { "Count4", "Count3", "Count2", "Count1", "Count0", "Count0", "Count0", "Count5", "Count4" }) {
 			Assert.Contains("countblock shows " + count, Host.Do("wait 0.5"));
+			Assert.Equal(count, second.material.mainTexture.name);
 		}
 	}
 
