@@ -11,8 +11,8 @@ public class title_screen_controller : MonoBehaviour
 
     void Start()
     {
-        UnityEngine.GameObject.Find("easy_hiscore").GetComponent<UnityEngine.UI.Text>().text = SaveManager.GetInteger(SaveManager.Item.EASY_SCORE).ToString ("D");
-        UnityEngine.GameObject.Find("normal_hiscore").GetComponent<UnityEngine.UI.Text>().text = SaveManager.GetInteger(SaveManager.Item.NORMAL_SCORE).ToString ("D");
-        UnityEngine.GameObject.Find("hard_hiscore").GetComponent<UnityEngine.UI.Text>().text = SaveManager.GetInteger(SaveManager.Item.HARD_SCORE).ToString ("D");
+        GameObject.Find("easy_hiscore").GetComponent<Text>().text = SaveManager.GetInteger(SaveManager.Item.EASY_SCORE).ToString ("D");
+        GameObject.Find("normal_hiscore").GetComponent<Text>().text = SaveManager.GetInteger(SaveManager.Item.NORMAL_SCORE).ToString ("D");
+        GameObject.Find("hard_hiscore").GetComponent<Text>().text = SaveManager.GetInteger(SaveManager.Item.HARD_SCORE).ToString ("D");
     }
 }
