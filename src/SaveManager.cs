@@ -101,7 +101,7 @@ public class SaveManager : MonoBehaviour
 		//アプリ名を照合して、その結果に基づいて処理を続行するかクラッシュさせる
 		if(save.appName == saveName)
 		{
-			//saveFileFlagをtrueに設定し、保存ファイルを読み込んだことを知らせる
+			//saveDataLoadedをtrueに設定し、保存ファイルを読み込んだことを知らせる
 			saveDataLoaded = true;
 		}
 		//そうでなければ
@@ -127,14 +127,14 @@ public class SaveManager : MonoBehaviour
 			writer.Write(jsonString, 0, jsonString.Length);
 		}
 
-		//saveFileFlagをtrueに設定し、保存ファイルを書き込んだことを知らせる
+		//saveDataLoadedをtrueに設定し、保存ファイルを書き込んだことを知らせる
 		saveDataLoaded = true;
 	}
 
 	//保存ファイルにデータを書き込む関数(デフォルト値も可)
 	public static void SaveDataWrite()
 	{
-		//saveFileFlagから、保存ファイルが存在していることを確認
+		//saveDataLoadedから、保存ファイルが存在していることを確認
 		if (saveDataLoaded)
 		{
 			//Json形式で出力
