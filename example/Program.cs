@@ -61,8 +61,8 @@ public static class Host
 		} else if (words[0] == "wait" && words.Length == 2) {
 			Play(Number(words[1]));
 		} else if (words[0] == "screen" && words.Length == 3) {
-			UnityEngine.Screen.width = (int)Number(words[1]);
-			UnityEngine.Screen.height = (int)Number(words[2]);
+			Screen.width = (int)Number(words[1]);
+			Screen.height = (int)Number(words[2]);
 			Play(0);
 		} else {
 			return "unknown command: " + command + " (buttons here: " + string.Join(", ", Scenes.buttons.Keys) + ")";
